@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
 using System.Drawing;
-using DeflexionV1;
 using Microsoft.Win32;
 using DeflexionV4.Properties;
 
@@ -27,9 +26,9 @@ namespace DeflexionV4
         /// Image folders resolve against the application base directory, so they must sit next to
         /// the executable rather than the working directory.
         /// </summary>
-        private string goldenPath = System.IO.Path.Combine(AppDomain.CurrentDomain.SetupInformation.ApplicationBase, "Picture\\Golden");
-        private string silverPath = System.IO.Path.Combine(AppDomain.CurrentDomain.SetupInformation.ApplicationBase, "Picture\\Silver");
-        private string blankPath = System.IO.Path.Combine(AppDomain.CurrentDomain.SetupInformation.ApplicationBase, "Picture\\Blank");
+        private string goldenPath = System.IO.Path.Combine(AppDomain.CurrentDomain.SetupInformation.ApplicationBase, "Picture/Golden");
+        private string silverPath = System.IO.Path.Combine(AppDomain.CurrentDomain.SetupInformation.ApplicationBase, "Picture/Silver");
+        private string blankPath = System.IO.Path.Combine(AppDomain.CurrentDomain.SetupInformation.ApplicationBase, "Picture/Blank");
         /// <summary>
         /// Cell size in pixels; board bitmaps, mouse mapping and beam points all scale by it, and
         /// the 48-pixel piece images plus a 1-pixel offset fit inside one cell.
@@ -65,13 +64,13 @@ namespace DeflexionV4
             PiecePictures[PieceColor.Golden].Add(PieceType.Obelisk, MakeImageList());
             PiecePictures[PieceColor.Golden].Add(PieceType.Pyramid, MakeImageList());
             PiecePictures[PieceColor.Golden].Add(PieceType.Djed, MakeImageList());
-            PiecePictures[PieceColor.Golden].Add(PieceType.Sphinx, MakeImageList());
+            PiecePictures[PieceColor.Golden].Add(PieceType.LaserGun, MakeImageList());
             PiecePictures[PieceColor.Silver].Add(PieceType.Pharaoh, MakeImageList());
             PiecePictures[PieceColor.Silver].Add(PieceType.Obelisk, MakeImageList());
             PiecePictures[PieceColor.Silver].Add(PieceType.Pyramid, MakeImageList());
             PiecePictures[PieceColor.Silver].Add(PieceType.Djed, MakeImageList());
-            PiecePictures[PieceColor.Silver].Add(PieceType.Sphinx, MakeImageList());
-            PiecePictures[PieceColor.Blank].Add(PieceType.Blank, MakeImageList());
+            PiecePictures[PieceColor.Silver].Add(PieceType.LaserGun, MakeImageList());
+            PiecePictures[PieceColor.Blank].Add(PieceType.Wall, MakeImageList());
 
             // Pharaoh and Obelisk only have angle "0", so drawing them at any other angle fails
             // the lookup.
@@ -83,10 +82,10 @@ namespace DeflexionV4
             PiecePictures[PieceColor.Golden][PieceType.Pyramid].Images.Add("270", System.Drawing.Image.FromFile(System.IO.Path.Combine(goldenPath, "Pyramid270.jpg")));
             PiecePictures[PieceColor.Golden][PieceType.Djed].Images.Add("0", System.Drawing.Image.FromFile(System.IO.Path.Combine(goldenPath, "Djed0.jpg")));
             PiecePictures[PieceColor.Golden][PieceType.Djed].Images.Add("90", System.Drawing.Image.FromFile(System.IO.Path.Combine(goldenPath, "Djed90.jpg")));
-            // Both Sphinx angles reuse one picture, so the laser gun looks the same facing either
+            // Both LaserGun angles reuse one picture, so the laser gun looks the same facing either
             // way.
-            PiecePictures[PieceColor.Golden][PieceType.Sphinx].Images.Add("90", System.Drawing.Image.FromFile(System.IO.Path.Combine(goldenPath, "LaserGun.jpg")));
-            PiecePictures[PieceColor.Golden][PieceType.Sphinx].Images.Add("270", System.Drawing.Image.FromFile(System.IO.Path.Combine(goldenPath, "LaserGun.jpg")));
+            PiecePictures[PieceColor.Golden][PieceType.LaserGun].Images.Add("90", System.Drawing.Image.FromFile(System.IO.Path.Combine(goldenPath, "LaserGun.jpg")));
+            PiecePictures[PieceColor.Golden][PieceType.LaserGun].Images.Add("270", System.Drawing.Image.FromFile(System.IO.Path.Combine(goldenPath, "LaserGun.jpg")));
             PiecePictures[PieceColor.Silver][PieceType.Pharaoh].Images.Add("0", System.Drawing.Image.FromFile(System.IO.Path.Combine(silverPath, "Pharaoh0.jpg")));
             PiecePictures[PieceColor.Silver][PieceType.Obelisk].Images.Add("0", System.Drawing.Image.FromFile(System.IO.Path.Combine(silverPath, "Obelisk0.jpg")));
             PiecePictures[PieceColor.Silver][PieceType.Pyramid].Images.Add("0", System.Drawing.Image.FromFile(System.IO.Path.Combine(silverPath, "Pyramid0.jpg")));
@@ -95,10 +94,10 @@ namespace DeflexionV4
             PiecePictures[PieceColor.Silver][PieceType.Pyramid].Images.Add("270", System.Drawing.Image.FromFile(System.IO.Path.Combine(silverPath, "Pyramid270.jpg")));
             PiecePictures[PieceColor.Silver][PieceType.Djed].Images.Add("0", System.Drawing.Image.FromFile(System.IO.Path.Combine(silverPath, "Djed0.jpg")));
             PiecePictures[PieceColor.Silver][PieceType.Djed].Images.Add("90", System.Drawing.Image.FromFile(System.IO.Path.Combine(silverPath, "Djed90.jpg")));
-            PiecePictures[PieceColor.Silver][PieceType.Sphinx].Images.Add("90", System.Drawing.Image.FromFile(System.IO.Path.Combine(silverPath, "LaserGun.jpg")));
-            PiecePictures[PieceColor.Silver][PieceType.Sphinx].Images.Add("270", System.Drawing.Image.FromFile(System.IO.Path.Combine(silverPath, "LaserGun.jpg")));
+            PiecePictures[PieceColor.Silver][PieceType.LaserGun].Images.Add("90", System.Drawing.Image.FromFile(System.IO.Path.Combine(silverPath, "LaserGun.jpg")));
+            PiecePictures[PieceColor.Silver][PieceType.LaserGun].Images.Add("270", System.Drawing.Image.FromFile(System.IO.Path.Combine(silverPath, "LaserGun.jpg")));
             // Blank squares use the wall picture at angle "0".
-            PiecePictures[PieceColor.Blank][PieceType.Blank].Images.Add("0", System.Drawing.Image.FromFile(System.IO.Path.Combine(blankPath, "Wall.jpg")));
+            PiecePictures[PieceColor.Blank][PieceType.Wall].Images.Add("0", System.Drawing.Image.FromFile(System.IO.Path.Combine(blankPath, "Wall.jpg")));
         }
 
         /// <summary>

@@ -100,16 +100,16 @@ namespace DeflexionAI
             {
                 aithread = new Action(AIPlayStep);
                 this.AIColor = AIColor;
-                HumanColor = (AIColor == PieceColor.Black ? PieceColor.White : PieceColor.Black);
+                HumanColor = (AIColor == PieceColor.Golden ? PieceColor.Silver : PieceColor.Golden);
                 Players = new Dictionary<PieceColor, IPlayer>(2);
                 Players[HumanColor] = new LocalDoublePlayer(HumanColor);
                 Players[HumanColor].StatusChanged += new PlayerStatusChangedHandler(Player_StatusChanged);
                 Players[AIColor] = new AIPlayer(AIColor, level);
                 Players[AIColor].StatusChanged += new PlayerStatusChangedHandler(Player_StatusChanged);
                 OnGameStatusChanged(new GameStatusArgs(GameStatus.InitializedGame));
-                // When the computer plays Black, it takes its first turn here, on the calling
+                // When the computer plays Golden, it takes its first turn here, on the calling
                 // thread.
-                if (AIColor == PieceColor.Black)
+                if (AIColor == PieceColor.Golden)
                 {
                     AIPlayStep();
                 }

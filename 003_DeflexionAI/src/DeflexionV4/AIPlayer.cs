@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Text;
 using System.Drawing;
+using DeflexionGameController;
 
 namespace DeflexionV4
 {
@@ -32,17 +33,17 @@ namespace DeflexionV4
         public AIPlayer(PieceColor color, int level)
             : base(color)
         {
-            // A Mortar is weighted far above all other pieces combined, so losing or taking one
+            // A Pharaoh is weighted far above all other pieces combined, so losing or taking one
             // outweighs any material count.
-            pieceValue[(int)PieceType.Mortar] = 100000;
-            pieceValue[(int)PieceType.Generator] = 10;
-            pieceValue[(int)PieceType.Defender] = 5;
-            pieceValue[(int)PieceType.Bender] = 2;
+            pieceValue[(int)PieceType.Pharaoh] = 100000;
+            pieceValue[(int)PieceType.Obelisk] = 10;
+            pieceValue[(int)PieceType.Pyramid] = 5;
+            pieceValue[(int)PieceType.Djed] = 2;
             this.level = level;
-            if (color == PieceColor.Black)
-                oppColor = PieceColor.White;
+            if (color == PieceColor.Golden)
+                oppColor = PieceColor.Silver;
             else
-                oppColor = PieceColor.Black;
+                oppColor = PieceColor.Golden;
         }
 
         /// <summary>
@@ -188,7 +189,7 @@ namespace DeflexionV4
                 {
                     score += pieceValue[(int)square.Piece.Type] * (square.Piece.Color == mColor ? 1 : -1);
                     count[(int)square.Piece.Type] += square.Piece.Color == mColor ? 1 : -1;
-                    if (square.Piece.Type == PieceType.Defender)
+                    if (square.Piece.Type == PieceType.Pyramid)
                     {
                         tt += square.Position.ToString() + "\n";
                     }
