@@ -1,0 +1,102 @@
+using System.Collections.Generic;
+using DeflexionV4;
+
+namespace DeflexionGameController
+{
+    public enum GameStatus
+    {
+        InitializedGame, CheckGameStatus, AIThinking, AIThinkFinish, AIThinkAct, GameOver
+    }
+
+    public class GameStatusArgs : System.EventArgs
+    {
+        private GameStatus mStatus;
+
+        public GameStatusArgs(GameStatus status)
+        {
+            mStatus = status;
+        }
+        public GameStatus Stauts
+        {
+            get { return mStatus; }
+        }
+    }
+
+    public delegate void GameStatusChangedHandler(object sender, GameStatusArgs e);
+
+    /// <summary>
+    /// Controls a game between two players on the shared Environment: it passes the turn after
+    /// each successful action and reports the game's status.
+    /// </summary>
+    public class DoublePlayersGC
+    {
+        public event GameStatusChangedHandler GameStatusChanged;
+
+        protected Dictionary<PieceColor, IPlayer> Players;
+
+        public IPlayer CurrentPlayer
+        {
+            get { return Players[DeflexionV4.Environment.WhosTurn]; }
+        }
+
+        /// <summary>
+        /// Unloads the old game, so every game starts with Golden to move, and loads the layout
+        /// (see Environment.InitializeGame); false when it does not load.
+        /// </summary>
+        public bool InitializeGame(int layout)
+        {
+            DeflexionV4.Environment.UnloadGame();
+            return DeflexionV4.Environment.InitializeGame(layout);
+        }
+
+        /// <summary>
+        /// Sets up a game between two players at this computer. Returns false when the layout
+        /// fails to initialize.
+        /// </summary>
+        public bool CreateGame(int layout)
+        {
+            if (InitializeGame(layout))
+            {
+                Players = new Dictionary<PieceColor, IPlayer>(2);
+                Players[PieceColor.Golden] = new LocalDoublePlayer(PieceColor.Golden);
+                Players[PieceColor.Golden].StatusChanged += new PlayerStatusChangedHandler(Player_StatusChanged);
+                Players[PieceColor.Silver] = new LocalDoublePlayer(PieceColor.Silver);
+                Players[PieceColor.Silver].StatusChanged += new PlayerStatusChangedHandler(Player_StatusChanged);
+                OnGameStatusChanged(new GameStatusArgs(GameStatus.InitializedGame));
+                return true;
+            }
+            else
+            {
+                return false;
+            }
+        }
+
+        protected virtual void OnGameStatusChanged(GameStatusArgs e)
+        {
+            if (GameStatusChanged != null)
+            {
+                GameStatusChanged(this, e);
+            }
+        }
+
+        /// <summary>
+        /// A successful action ends the game when its shot hit a Pharaoh, else passes the turn; a
+        /// failed one changes nothing.
+        /// </summary>
+        protected virtual void Player_StatusChanged(object sender, PlayerStatusArgs e)
+        {
+            if (e.Stauts == PlayerStatus.MovePieceSuccess || e.Stauts == PlayerStatus.RotatePieceSuccess)
+            {
+                if (DeflexionV4.Environment.IsGameOver)
+                {
+                    OnGameStatusChanged(new GameStatusArgs(GameStatus.GameOver));
+                }
+                else
+                {
+                    DeflexionV4.Environment.SwapPlayer();
+                    OnGameStatusChanged(new GameStatusArgs(GameStatus.CheckGameStatus));
+                }
+            }
+        }
+    }
+}
