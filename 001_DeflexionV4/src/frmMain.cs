@@ -49,18 +49,16 @@ namespace DeflexionV4
         {
             int layout = int.Parse((string)((ToolStripItem)sender).Tag);
             tmrFire.Stop();
+            AIGameController ai = mnuComputerOff.Checked ? null : new AIGameController();
+            game = ai ?? new DoublePlayersGC();
+            game.GameStatusChanged += new GameStatusChangedHandler(game_GameStatusChanged);
             bool created;
-            if (mnuComputerOff.Checked)
+            if (ai == null)
             {
-                game = new DoublePlayersGC();
-                game.GameStatusChanged += new GameStatusChangedHandler(game_GameStatusChanged);
                 created = game.CreateGame(layout);
             }
             else
             {
-                AIGameController ai = new AIGameController();
-                game = ai;
-                game.GameStatusChanged += new GameStatusChangedHandler(game_GameStatusChanged);
                 int level = mnuLevel3.Checked ? 3 : (mnuLevel2.Checked ? 2 : 1);
                 created = ai.CreateGame(mnuComputerGolden.Checked ? PieceColor.Golden : PieceColor.Silver, layout, level);
             }
