@@ -38,6 +38,19 @@ namespace DeflexionV4.Tests
             }
             Assert.Equal(3, new HashSet<string>(new[] { boards[0], boards[1], boards[2] }).Count);
             Assert.Equal(boards[0], boards[4]);
+
+            File.Move("Layout/Pieces.xml", "Pieces.xml");
+            try
+            {
+                Assert.False(Environment.InitializeGame(0));   // a missing layout loads nothing
+                Assert.False(File.Exists("Layout/Pieces.xml"));
+                Assert.Equal(boards[4], Board.Snapshot());
+            }
+            finally
+            {
+                File.Delete("Layout/Pieces.xml");
+                File.Move("Pieces.xml", "Layout/Pieces.xml");
+            }
         }
 
         [Fact]

@@ -125,7 +125,7 @@ namespace DeflexionV4.Tests
         }
 
         [Fact]
-        public void FindBestStep_LeavesTheBoardAsItWas_AndTakesAPharaohInReach()
+        public void FindBestStep_LeavesTheBoardAsItWas_TakesAPharaohInReach_AndLooksPastASideWithNoSteps()
         {
             Environment.UnloadGame();
             Board.LoadPharaohInReach();
@@ -138,6 +138,20 @@ namespace DeflexionV4.Tests
             Assert.Equal(new Point(2, 4), new Point(step.Before.X, step.Before.Y));
             Assert.Equal(new Point(1, 5), new Point(step.After.X, step.After.Y));
             Assert.Equal(PieceType.Pharaoh, step.DeadPiece.Type);
+
+            // Silver's Pharaoh is shut in at (2,8): after most Golden steps Silver has none.
+            PieceDefinitions pieces = new PieceDefinitions();
+            pieces.Add(5, 1, PieceType.Pharaoh, PieceColor.Golden, 0);
+            pieces.Add(2, 7, PieceType.Obelisk, PieceColor.Golden, 0);
+            pieces.Add(3, 7, PieceType.Obelisk, PieceColor.Golden, 0);
+            pieces.Add(3, 8, PieceType.Obelisk, PieceColor.Golden, 0);
+            pieces.Add(2, 8, PieceType.Pharaoh, PieceColor.Silver, 0);
+            Environment.LoadPiece(pieces);
+            before = Board.Snapshot();
+
+            Assert.NotNull(new AIPlayer(PieceColor.Golden, 2).FindBestStep(2, true, AIPlayer.MinScore, AIPlayer.MaxScore));
+            Assert.Equal(before, Board.Snapshot());
+            Assert.Equal(PieceColor.Golden, Environment.WhosTurn);
         }
     }
 }

@@ -116,6 +116,11 @@ namespace DeflexionV4.Tests
                 Load(window, "window test", "btnLoad");
                 Assert.Equal(saved, Board.Snapshot());
                 Assert.Equal("Golden to move.", Find<Label>(window, "lblStatus").Text);
+
+                Environment.SwapPlayer();
+                Load(window, "window test", "btnCancel");   // the running game goes on
+                Assert.Equal(saved, Board.Snapshot());
+                Assert.Equal("Silver to move.", Find<Label>(window, "lblStatus").Text);
             }
         }
     }

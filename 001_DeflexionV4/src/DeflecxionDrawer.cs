@@ -122,7 +122,11 @@ namespace DeflexionV4
             Graphics g = Graphics.FromImage(bottomImg);
             Piece piece = Environment.GetSelectSquare(GetBoardPoint(point.X, point.Y)).Piece;
             if (piece == null)
+            {
+                g.Dispose();
+                bottomImg.Dispose();
                 return null;
+            }
             System.Drawing.Image pic = PiecePictures[piece.Color][piece.Type].Images[piece.Angle.ToString()];
             g.DrawImage(pic, 0, 0);
             // The 8-pixel pen is centred on the bitmap edge, so only about half of it shows inside
@@ -131,7 +135,9 @@ namespace DeflexionV4
             {
                 Pen p = new Pen(Color.Red, 8);
                 g.DrawRectangle(p, 0, 0, SquareWidth, SquareWidth);
+                p.Dispose();
             }
+            g.Dispose();
             return bottomImg;
         }
         /// <summary>
@@ -144,9 +150,14 @@ namespace DeflexionV4
 
             Piece piece = Environment.GetSelectSquare(GetBoardPoint(p.X, p.Y)).Piece;
             if (piece == null)
+            {
+                FG.Dispose();
+                toptmg.Dispose();
                 return null;
+            }
             System.Drawing.Image pic = PiecePictures[piece.Color][piece.Type].Images[piece.Angle.ToString()];
             FG.DrawImage(pic, 0, 0);
+            FG.Dispose();
             return toptmg;
         }
         /// <summary>
@@ -238,6 +249,11 @@ namespace DeflexionV4
                 }
             }
 
+            gBack.Dispose();
+            box.Dispose();
+            RectPen.Dispose();
+            SelectPen.Dispose();
+            selectSPen.Dispose();
             return backImage;
         }
         /// <summary>
@@ -317,6 +333,11 @@ namespace DeflexionV4
                 }
             }
 
+            gBack.Dispose();
+            box.Dispose();
+            RectPen.Dispose();
+            SelectPen.Dispose();
+            selectSPen.Dispose();
             return backImage;
         }
 

@@ -48,7 +48,9 @@ namespace DeflexionV4
         private void mnuLayout_Click(object sender, EventArgs e)
         {
             int layout = int.Parse((string)((ToolStripItem)sender).Tag);
+            bool beamShown = tmrFire.Enabled;
             tmrFire.Stop();
+            DoublePlayersGC previous = game;
             AIGameController ai = mnuComputerOff.Checked ? null : new AIGameController();
             game = ai ?? new DoublePlayersGC();
             game.GameStatusChanged += new GameStatusChangedHandler(game_GameStatusChanged);
@@ -64,7 +66,9 @@ namespace DeflexionV4
             }
             if (!created)
             {
-                game = null;
+                // Nothing was loaded: the running game, and its beam, go on.
+                game = previous;
+                tmrFire.Enabled = beamShown;
             }
             ShowGame();
         }

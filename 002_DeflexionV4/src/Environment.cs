@@ -138,103 +138,107 @@ namespace DeflexionV4
 
         public static bool InitializeGame(int layout)
         {
-            // Stays false unless a layout was actually read, so a cancelled load dialog returns
-            // false even though the board is then reset.
+            // Stays false unless a layout was actually read; then the board is left as it was and
+            // false is returned.
             bool statusCheck = false;
             PieceDefinitions pieces = new PieceDefinitions();
             XmlSerializer serializer = new XmlSerializer(typeof(PieceDefinitions));
 
-            FileStream fs;
+            FileStream fs = null;
 
-            switch (layout)
-            {
-                case 0:
-                    // OpenOrCreate makes an empty file if none exists; deserializing it then
-                    // throws, which is not caught for this case.
-                    fs = new FileStream(@"Layout\Pieces.xml",
-                                                          FileMode.OpenOrCreate);
-                    pieces = (PieceDefinitions)serializer.Deserialize(fs);
-                    fs.Close();
-                    if (soundBegin != null)
-                    {
-                        soundBegin.Play();
-                    }
-                    statusCheck = true;
-                    break;
-                case 1:
-                    fs = new FileStream(@"Layout\IMHOTEP.xml",
-                                                          FileMode.OpenOrCreate);
-                    pieces = (PieceDefinitions)serializer.Deserialize(fs);
-                    fs.Close();
-                    if (soundBegin != null)
-                    {
-                        soundBegin.Play();
-                    }
-                    statusCheck = true;
-                    break;
-                case 2:
-                    fs = new FileStream(@"Layout\DYNASTY.xml",
-                                                          FileMode.OpenOrCreate);
-                    pieces = (PieceDefinitions)serializer.Deserialize(fs);
-                    fs.Close();
-                    if (soundBegin != null)
-                    {
-                        soundBegin.Play();
-                    }
-                    statusCheck = true;
-                    break;
-                case 3:
-                    frmLoadGame frm = new frmLoadGame();
-                    frm.ShowDialog();
-
-                    // Only a Yes result with a nonempty name loads a save; any read or parse
-                    // failure returns false before the board is touched.
-                    if (frm.DialogResult == DialogResult.Yes)
-                    {
-                        if (frm.loadName != "")
-                        {
-                            string des = @"SavedGames\" + frm.loadName + ".xml";
-                            try
-                            {
-                                fs = new FileStream(des, FileMode.OpenOrCreate);
-                                pieces = (PieceDefinitions)serializer.Deserialize(fs);
-                                fs.Close();
-                                if (soundBegin != null)
-                                {
-                                    soundBegin.Play();
-                                }
-                                statusCheck = true;
-                            }
-                            catch
-                            {
-                                return false;
-                            }
-                        }
-                        else statusCheck = false;
-                    }
-                    else statusCheck = false;
-                    break;
-                case 4:
-                    fs = new FileStream(@"Layout\CurrentCheckBoard.xml",
-                                                          FileMode.OpenOrCreate);
-                    pieces = (PieceDefinitions)serializer.Deserialize(fs);
-                    fs.Close();
-                    if (soundBegin != null)
-                    {
-                        soundBegin.Play();
-                    }
-                    statusCheck = true;
-                    break;
-            }
-
-            // A definition out of range or of an unknown type makes the load fail as a whole,
-            // though the board may already be partly filled.
             try
             {
+                switch (layout)
+                {
+                    case 0:
+                        // A missing or unreadable layout file throws; the catch below returns false.
+                        fs = new FileStream(@"Layout\Pieces.xml",
+                                                              FileMode.Open);
+                        pieces = (PieceDefinitions)serializer.Deserialize(fs);
+                        fs.Close();
+                        if (soundBegin != null)
+                        {
+                            soundBegin.Play();
+                        }
+                        statusCheck = true;
+                        break;
+                    case 1:
+                        fs = new FileStream(@"Layout\IMHOTEP.xml",
+                                                              FileMode.Open);
+                        pieces = (PieceDefinitions)serializer.Deserialize(fs);
+                        fs.Close();
+                        if (soundBegin != null)
+                        {
+                            soundBegin.Play();
+                        }
+                        statusCheck = true;
+                        break;
+                    case 2:
+                        fs = new FileStream(@"Layout\DYNASTY.xml",
+                                                              FileMode.Open);
+                        pieces = (PieceDefinitions)serializer.Deserialize(fs);
+                        fs.Close();
+                        if (soundBegin != null)
+                        {
+                            soundBegin.Play();
+                        }
+                        statusCheck = true;
+                        break;
+                    case 3:
+                        frmLoadGame frm = new frmLoadGame();
+                        frm.ShowDialog();
+
+                        // Only a Yes result with a nonempty name loads a save; any read or parse
+                        // failure returns false before the board is touched.
+                        if (frm.DialogResult == DialogResult.Yes)
+                        {
+                            if (frm.loadName != "")
+                            {
+                                string des = @"SavedGames\" + frm.loadName + ".xml";
+                                try
+                                {
+                                    fs = new FileStream(des, FileMode.Open);
+                                    pieces = (PieceDefinitions)serializer.Deserialize(fs);
+                                    fs.Close();
+                                    if (soundBegin != null)
+                                    {
+                                        soundBegin.Play();
+                                    }
+                                    statusCheck = true;
+                                }
+                                catch
+                                {
+                                    if (fs != null) fs.Close();
+                                    return false;
+                                }
+                            }
+                            else statusCheck = false;
+                        }
+                        else statusCheck = false;
+                        break;
+                    case 4:
+                        fs = new FileStream(@"Layout\CurrentCheckBoard.xml",
+                                                              FileMode.Open);
+                        pieces = (PieceDefinitions)serializer.Deserialize(fs);
+                        fs.Close();
+                        if (soundBegin != null)
+                        {
+                            soundBegin.Play();
+                        }
+                        statusCheck = true;
+                        break;
+                }
+
+                if (!statusCheck)
+                    return false;
+
+                // A definition out of range or of an unknown type makes the load fail as a whole,
+                // though the board may already be partly filled.
                 LoadPiece(pieces);
             }
             catch
             {
+                if (fs != null) fs.Close();
                 return false;
             }
             return statusCheck;

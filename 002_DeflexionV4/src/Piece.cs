@@ -50,7 +50,8 @@ namespace DeflexionV4
         }
         public override int GetHashCode()
         {
-            return base.GetHashCode();
+            // Built from the same fields that Equals compares, so equal definitions hash alike.
+            return X ^ (Y << 4) ^ ((int)Type << 8) ^ ((int)Color << 12) ^ (Angle << 16);
         }
     }
     [global::System.Serializable]
@@ -434,6 +435,8 @@ namespace DeflexionV4
         {
             if (m_SecondaryBuffer != null) { m_SecondaryBuffer.Dispose(); }
             m_SecondaryBuffer = null;
+            if (dsDevice != null) { dsDevice.Dispose(); }
+            dsDevice = null;
             m_Disposed = true;
         }
         public bool Disposed

@@ -16,12 +16,19 @@ namespace Microsoft.DirectX.DirectSound
         Default
     }
 
-    public class Device
+    public class Device : IDisposable
     {
         /// <summary>
         /// With no device to share there is nothing to set.
         /// </summary>
         public void SetCooperativeLevel(Control owner, CooperativeLevel level)
+        {
+        }
+
+        /// <summary>
+        /// With no device there is nothing to release.
+        /// </summary>
+        public void Dispose()
         {
         }
     }

@@ -40,13 +40,15 @@ namespace DeflexionGameController
         }
 
         /// <summary>
-        /// Unloads the old game, so every game starts with Golden to move, and loads the layout
-        /// (see Environment.InitializeGame); false when it does not load.
+        /// Loads the layout (see Environment.InitializeGame) and gives Golden the first move; false,
+        /// with the old game left as it was, when it does not load.
         /// </summary>
         public bool InitializeGame(int layout)
         {
-            DeflexionV4.Environment.UnloadGame();
-            return DeflexionV4.Environment.InitializeGame(layout);
+            if (!DeflexionV4.Environment.InitializeGame(layout))
+                return false;
+            DeflexionV4.Environment.ResetPlayer();
+            return true;
         }
 
         /// <summary>

@@ -106,12 +106,12 @@ namespace DeflexionV4
 
         /// <summary>
         /// Negamax with alpha-beta pruning. Each step is applied, scored and rolled back, so the
-        /// board is unchanged on return. Returns null when the side has no steps or an exception is
-        /// thrown.
+        /// board is unchanged on return, also when an exception is thrown. Returns null when the side
+        /// has no steps or an exception is thrown.
         /// </summary>
         public HistoryStep FindBestStep(int depth, bool isMyMove, int alpha, int beta)
         {
-
+            HistoryStep applied = null;
             try
             {
                 List<HistoryStep> steps = GetAllPossibleSteps(isMyMove);
@@ -120,6 +120,7 @@ namespace DeflexionV4
                 {
                     HistoryStep currentStep = steps[i];
                     TryMove(currentStep, i);
+                    applied = currentStep;
                     if (Environment.IsGameOver)
                     {
                         // Scores are from this player's view; negating on the opponent's ply keeps
@@ -136,14 +137,17 @@ namespace DeflexionV4
                         {
                             // The child window is (-beta, -alpha) and its result is negated. For
                             // example, a root window of (-9000000, 9000000) stays symmetric at
-                            // every ply.
-                            currentStep.Score = -FindBestStep(depth - 1, !isMyMove, -beta, -alpha).Score;
+                            // every ply. A reply of null, the other side having no steps, is
+                            // scored as the board stands.
+                            HistoryStep reply = FindBestStep(depth - 1, !isMyMove, -beta, -alpha);
+                            currentStep.Score = reply == null ? CalculateScore() * (isMyMove ? 1 : -1) : -reply.Score;
                         }
                     }
                     think.AppendLine(tab + currentStep.Score.ToString());
                     // Rollback must happen before any early return so a cutoff leaves the board
                     // restored.
                     RollbackMove(currentStep);
+                    applied = null;
                     // Beta cutoff: the opponent would avoid this line, so the remaining steps are
                     // skipped and the step is returned clamped to beta.
                     if (currentStep.Score >= beta)
@@ -167,6 +171,7 @@ namespace DeflexionV4
             }
             catch
             {
+                if (applied != null) RollbackMove(applied);
                 return null;
             }
         }
