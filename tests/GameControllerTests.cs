@@ -12,7 +12,7 @@ namespace DeflexionV4.Tests
         private static List<GameStatus> Record(DoublePlayersGC game)
         {
             List<GameStatus> statuses = new List<GameStatus>();
-            game.GameStatusChanged += delegate(object sender, GameStatusArgs e) { statuses.Add(e.Stauts); };
+            game.GameStatusChanged += delegate(object sender, GameStatusArgs e) { statuses.Add(e.Status); };
             return statuses;
         }
 
@@ -25,7 +25,7 @@ namespace DeflexionV4.Tests
             Assert.Equal(GameStatus.InitializedGame, statuses[0]);
             IPlayer golden = game.CurrentPlayer;
             List<PlayerStatus> reports = new List<PlayerStatus>();
-            golden.StatusChanged += delegate(object sender, PlayerStatusArgs e) { reports.Add(e.Stauts); };
+            golden.StatusChanged += delegate(object sender, PlayerStatusArgs e) { reports.Add(e.Status); };
             string layout = Board.Snapshot();
 
             golden.MovePiece(new Point(3, 2), new Point(5, 2));   // two squares away
@@ -91,7 +91,7 @@ namespace DeflexionV4.Tests
             List<int> actThreads = new List<int>();
             game.GameStatusChanged += delegate(object sender, GameStatusArgs e)
             {
-                if (e.Stauts == GameStatus.AIThinkAct) actThreads.Add(Thread.CurrentThread.ManagedThreadId);
+                if (e.Status == GameStatus.AIThinkAct) actThreads.Add(Thread.CurrentThread.ManagedThreadId);
             };
 
             Assert.True(game.CreateGame(PieceColor.Golden, 0, 1));
@@ -110,7 +110,7 @@ namespace DeflexionV4.Tests
             ManualResetEvent acted = new ManualResetEvent(false);
             game.GameStatusChanged += delegate(object sender, GameStatusArgs e)
             {
-                if (e.Stauts == GameStatus.AIThinkAct) acted.Set();
+                if (e.Status == GameStatus.AIThinkAct) acted.Set();
             };
             Assert.True(game.CreateGame(PieceColor.Silver, 0, 1));
             Assert.Equal(PieceColor.Golden, Environment.WhosTurn);

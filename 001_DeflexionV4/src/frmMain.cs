@@ -115,7 +115,7 @@ namespace DeflexionV4
                 BeginInvoke(new GameStatusChangedHandler(game_GameStatusChanged), sender, e);
                 return;
             }
-            switch (e.Stauts)
+            switch (e.Status)
             {
                 case GameStatus.AIThinking:
                     thinking = true;

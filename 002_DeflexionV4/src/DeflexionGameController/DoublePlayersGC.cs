@@ -16,7 +16,7 @@ namespace DeflexionGameController
         {
             mStatus = status;
         }
-        public GameStatus Stauts
+        public GameStatus Status
         {
             get { return mStatus; }
         }
@@ -87,7 +87,7 @@ namespace DeflexionGameController
         /// </summary>
         protected virtual void Player_StatusChanged(object sender, PlayerStatusArgs e)
         {
-            if (e.Stauts == PlayerStatus.MovePieceSuccess || e.Stauts == PlayerStatus.RotatePieceSuccess)
+            if (e.Status == PlayerStatus.MovePieceSuccess || e.Status == PlayerStatus.RotatePieceSuccess)
             {
                 if (DeflexionV4.Environment.IsGameOver)
                 {

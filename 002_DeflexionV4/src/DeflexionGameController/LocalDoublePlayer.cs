@@ -16,7 +16,7 @@ namespace DeflexionGameController
         {
             mStatus = status;
         }
-        public PlayerStatus Stauts
+        public PlayerStatus Status
         {
             get { return mStatus; }
         }

@@ -20,7 +20,7 @@ namespace DeflexionAI
         protected override void OnGameStatusChanged(GameStatusArgs e)
         {
             base.OnGameStatusChanged(e);
-            if (e.Stauts == GameStatus.CheckGameStatus && CurrentPlayer is AIPlayer)
+            if (e.Status == GameStatus.CheckGameStatus && CurrentPlayer is AIPlayer)
             {
                 aithread.BeginInvoke(null, null);
             }
@@ -78,7 +78,7 @@ namespace DeflexionAI
 
         protected override void Player_StatusChanged(object sender, PlayerStatusArgs e)
         {
-            switch (e.Stauts)
+            switch (e.Status)
             {
                 case PlayerStatus.MovePieceFail:
                     break;
