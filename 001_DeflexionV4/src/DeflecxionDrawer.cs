@@ -39,7 +39,7 @@ namespace DeflexionV4
         /// Built as a field, so the sound object is created when the drawer is constructed, not
         /// when the laser first fires.
         /// </summary>
-        Sound _soundBeam = new Sound(new UF(), Application.StartupPath + "\\sounds\\TURN.WAV");
+        Sound _soundBeam = new Sound(new SoundOwner(), Application.StartupPath + "\\sounds\\TURN.WAV");
       
         
 
@@ -145,26 +145,26 @@ namespace DeflexionV4
         /// </summary>
         public Bitmap GetTop(Point p)
         {
-            Bitmap toptmg = new Bitmap(SquareWidth - 6, SquareWidth - 6);
-            Graphics FG = Graphics.FromImage(toptmg);
+            Bitmap topImg = new Bitmap(SquareWidth - 6, SquareWidth - 6);
+            Graphics g = Graphics.FromImage(topImg);
 
             Piece piece = Environment.GetSelectSquare(GetBoardPoint(p.X, p.Y)).Piece;
             if (piece == null)
             {
-                FG.Dispose();
-                toptmg.Dispose();
+                g.Dispose();
+                topImg.Dispose();
                 return null;
             }
             System.Drawing.Image pic = PiecePictures[piece.Color][piece.Type].Images[piece.Angle.ToString()];
-            FG.DrawImage(pic, 0, 0);
-            FG.Dispose();
-            return toptmg;
+            g.DrawImage(pic, 0, 0);
+            g.Dispose();
+            return topImg;
         }
         /// <summary>
-        /// Same as GetCurrentView but skips the piece at bordPosition (a board cell, not pixels) so
+        /// Same as GetCurrentView but skips the piece at boardPosition (a board cell, not pixels) so
         /// it can be drawn as it is dragged, and never plays the beam sound.
         /// </summary>
-        public Bitmap GetMoveView(Point bordPosition)
+        public Bitmap GetMoveView(Point boardPosition)
         {
             Bitmap backImage = new Bitmap(Environment.BoardWidth * SquareWidth, Environment.BoardHeight * SquareWidth);
             Graphics gBack = Graphics.FromImage(backImage);
@@ -172,28 +172,28 @@ namespace DeflexionV4
             // A fixed 600x500 fill covers the whole bitmap only while the board is at most 12x10
             // cells.
             gBack.FillRectangle(Brushes.Black, 0, 0, 600, 500);
-            Pen box = new Pen(Color.White, 1);
-            Pen RectPen = new Pen(Color.Red, (float)5);
-            Pen SelectPen = new Pen(Color.Red, 4);
-            Pen selectSPen = new Pen(Color.Chartreuse, 4);
-            Brush GBackBush = Brushes.Gold;
-            Brush SBackBush = Brushes.Silver;
+            Pen gridPen = new Pen(Color.White, 1);
+            Pen beamPen = new Pen(Color.Red, 5);
+            Pen selectPen = new Pen(Color.Red, 4);
+            Pen targetPen = new Pen(Color.Chartreuse, 4);
+            Brush goldenBrush = Brushes.Gold;
+            Brush silverBrush = Brushes.Silver;
             // Gold column 1 and silver column 10 from row 1, eight rows tall, plus single cells at
             // (9,1), (9,8), (2,1) and (2,8), colour the squares for each side.
-            gBack.FillRectangle(GBackBush, SquareWidth, SquareWidth, SquareWidth, 8 * SquareWidth);
-            gBack.FillRectangle(GBackBush, 9 * SquareWidth, 1 * SquareWidth, SquareWidth, SquareWidth);
-            gBack.FillRectangle(GBackBush, 9 * SquareWidth, 8 * SquareWidth, SquareWidth, SquareWidth);
-            gBack.FillRectangle(SBackBush, 10 * SquareWidth, 1 * SquareWidth, SquareWidth, 8 * SquareWidth);
-            gBack.FillRectangle(SBackBush, 2 * SquareWidth, 1 * SquareWidth, SquareWidth, SquareWidth);
-            gBack.FillRectangle(SBackBush, 2 * SquareWidth, 8 * SquareWidth, SquareWidth, SquareWidth);
+            gBack.FillRectangle(goldenBrush, SquareWidth, SquareWidth, SquareWidth, 8 * SquareWidth);
+            gBack.FillRectangle(goldenBrush, 9 * SquareWidth, 1 * SquareWidth, SquareWidth, SquareWidth);
+            gBack.FillRectangle(goldenBrush, 9 * SquareWidth, 8 * SquareWidth, SquareWidth, SquareWidth);
+            gBack.FillRectangle(silverBrush, 10 * SquareWidth, 1 * SquareWidth, SquareWidth, 8 * SquareWidth);
+            gBack.FillRectangle(silverBrush, 2 * SquareWidth, 1 * SquareWidth, SquareWidth, SquareWidth);
+            gBack.FillRectangle(silverBrush, 2 * SquareWidth, 8 * SquareWidth, SquareWidth, SquareWidth);
             // Grid lines start at index 1, so the outer edges get no line.
             for (int i = 1; i < Environment.BoardWidth; i++)
             {
-                gBack.DrawLine(box, i * SquareWidth, 0, i * SquareWidth, Environment.BoardHeight * SquareWidth);
+                gBack.DrawLine(gridPen, i * SquareWidth, 0, i * SquareWidth, Environment.BoardHeight * SquareWidth);
             }
             for (int j = 1; j < Environment.BoardHeight; j++)
             {
-                gBack.DrawLine(box, 0, j * SquareWidth, Environment.BoardWidth * SquareWidth, j * SquareWidth);
+                gBack.DrawLine(gridPen, 0, j * SquareWidth, Environment.BoardWidth * SquareWidth, j * SquareWidth);
             }
 
             for (int iw = 0; iw < Environment.BoardWidth; iw++)
@@ -204,7 +204,7 @@ namespace DeflexionV4
                     if (s.Piece != null)
                     {
                         // The skipped piece leaves its square showing only background and grid.
-                        if (bordPosition.X == iw && bordPosition.Y == jh)
+                        if (boardPosition.X == iw && boardPosition.Y == jh)
                         {
                             continue;
                         }
@@ -230,7 +230,7 @@ namespace DeflexionV4
                             points[i] = new Point(Environment.Beam.Path[i].X * SquareWidth + SquareWidth / 2, Environment.Beam.Path[i].Y * SquareWidth + SquareWidth / 2);
                         }
                         // DrawLines needs at least two points and throws on shorter paths.
-                        gBack.DrawLines(RectPen, points);
+                        gBack.DrawLines(beamPen, points);
                     }
                 }
             }
@@ -241,19 +241,19 @@ namespace DeflexionV4
                 {
                     // Inset by half the pen width plus a half pixel keeps the 4-pixel frame inside
                     // the cell: with width 4 the inset is 2.5, so the frame is 45x45.
-                    gBack.DrawRectangle(SelectPen, piece.Position.X * SquareWidth + GetPenHalfWidth(SelectPen), piece.Position.Y * SquareWidth + GetPenHalfWidth(SelectPen), SquareWidth - GetPenHalfWidth(SelectPen) * 2, SquareWidth - GetPenHalfWidth(SelectPen) * 2);
+                    gBack.DrawRectangle(selectPen, piece.Position.X * SquareWidth + GetPenHalfWidth(selectPen), piece.Position.Y * SquareWidth + GetPenHalfWidth(selectPen), SquareWidth - GetPenHalfWidth(selectPen) * 2, SquareWidth - GetPenHalfWidth(selectPen) * 2);
                     foreach (Square s in Environment.TargetSquares)
                     {
-                        gBack.DrawRectangle(selectSPen, s.Position.X * SquareWidth + GetPenHalfWidth(selectSPen), s.Position.Y * SquareWidth + GetPenHalfWidth(selectSPen), SquareWidth - GetPenHalfWidth(selectSPen) * 2, SquareWidth - GetPenHalfWidth(selectSPen) * 2);
+                        gBack.DrawRectangle(targetPen, s.Position.X * SquareWidth + GetPenHalfWidth(targetPen), s.Position.Y * SquareWidth + GetPenHalfWidth(targetPen), SquareWidth - GetPenHalfWidth(targetPen) * 2, SquareWidth - GetPenHalfWidth(targetPen) * 2);
                     }
                 }
             }
 
             gBack.Dispose();
-            box.Dispose();
-            RectPen.Dispose();
-            SelectPen.Dispose();
-            selectSPen.Dispose();
+            gridPen.Dispose();
+            beamPen.Dispose();
+            selectPen.Dispose();
+            targetPen.Dispose();
             return backImage;
         }
         /// <summary>
@@ -266,25 +266,25 @@ namespace DeflexionV4
             Graphics gBack = Graphics.FromImage(backImage) ;
 
             gBack.FillRectangle(Brushes.Black, 0, 0, 600, 500);
-            Pen box = new Pen(Color.White, 1);
-            Pen RectPen = new Pen(Color.Red, (float)5);
-            Pen SelectPen = new Pen(Color.Red, 4);
-            Pen selectSPen = new Pen(Color.Chartreuse, 4);
-            Brush GBackBush = Brushes.Gold;
-            Brush SBackBush = Brushes.Silver;
-            gBack.FillRectangle(GBackBush, SquareWidth, SquareWidth, SquareWidth, 8 * SquareWidth);
-            gBack.FillRectangle(GBackBush, 9 * SquareWidth, 1*SquareWidth, SquareWidth, SquareWidth);
-            gBack.FillRectangle(GBackBush, 9 * SquareWidth, 8 * SquareWidth, SquareWidth, SquareWidth);
-            gBack.FillRectangle(SBackBush, 10 * SquareWidth, 1 * SquareWidth, SquareWidth , 8 * SquareWidth);
-            gBack.FillRectangle(SBackBush, 2 * SquareWidth, 1 * SquareWidth, SquareWidth , SquareWidth);
-            gBack.FillRectangle(SBackBush, 2 * SquareWidth, 8 * SquareWidth, SquareWidth , SquareWidth);
+            Pen gridPen = new Pen(Color.White, 1);
+            Pen beamPen = new Pen(Color.Red, 5);
+            Pen selectPen = new Pen(Color.Red, 4);
+            Pen targetPen = new Pen(Color.Chartreuse, 4);
+            Brush goldenBrush = Brushes.Gold;
+            Brush silverBrush = Brushes.Silver;
+            gBack.FillRectangle(goldenBrush, SquareWidth, SquareWidth, SquareWidth, 8 * SquareWidth);
+            gBack.FillRectangle(goldenBrush, 9 * SquareWidth, 1*SquareWidth, SquareWidth, SquareWidth);
+            gBack.FillRectangle(goldenBrush, 9 * SquareWidth, 8 * SquareWidth, SquareWidth, SquareWidth);
+            gBack.FillRectangle(silverBrush, 10 * SquareWidth, 1 * SquareWidth, SquareWidth , 8 * SquareWidth);
+            gBack.FillRectangle(silverBrush, 2 * SquareWidth, 1 * SquareWidth, SquareWidth , SquareWidth);
+            gBack.FillRectangle(silverBrush, 2 * SquareWidth, 8 * SquareWidth, SquareWidth , SquareWidth);
             for (int i = 1; i < Environment.BoardWidth; i++)
             {
-                gBack.DrawLine(box, i * SquareWidth, 0, i * SquareWidth, Environment.BoardHeight * SquareWidth);
+                gBack.DrawLine(gridPen, i * SquareWidth, 0, i * SquareWidth, Environment.BoardHeight * SquareWidth);
             }
             for (int j = 1; j < Environment.BoardHeight; j++)
             {
-                gBack.DrawLine(box, 0, j * SquareWidth, Environment.BoardWidth * SquareWidth, j * SquareWidth);
+                gBack.DrawLine(gridPen, 0, j * SquareWidth, Environment.BoardWidth * SquareWidth, j * SquareWidth);
             }
 
             for (int iw = 0; iw < Environment.BoardWidth; iw++)
@@ -312,8 +312,8 @@ namespace DeflexionV4
                         {
                             points[i] = new Point(Environment.Beam.Path[i].X * SquareWidth + SquareWidth/2, Environment.Beam.Path[i].Y * SquareWidth + SquareWidth/2);
                         }
-                        gBack.DrawLines(RectPen, points);
-                        if (_soundBeam != null && DeflexionV4.Properties.Settings.Default.SoundBeam == true)
+                        gBack.DrawLines(beamPen, points);
+                        if (_soundBeam != null && Settings.Default.SoundBeam)
                         {
                             _soundBeam.Play();
                         }
@@ -325,19 +325,19 @@ namespace DeflexionV4
                 Piece piece = Environment.SelectedPiece;
                 if (piece != null)
                 {
-                    gBack.DrawRectangle(SelectPen, piece.Position.X * SquareWidth + GetPenHalfWidth(SelectPen), piece.Position.Y * SquareWidth + GetPenHalfWidth(SelectPen), SquareWidth - GetPenHalfWidth(SelectPen) * 2, SquareWidth - GetPenHalfWidth(SelectPen) * 2);
+                    gBack.DrawRectangle(selectPen, piece.Position.X * SquareWidth + GetPenHalfWidth(selectPen), piece.Position.Y * SquareWidth + GetPenHalfWidth(selectPen), SquareWidth - GetPenHalfWidth(selectPen) * 2, SquareWidth - GetPenHalfWidth(selectPen) * 2);
                     foreach (Square s in Environment.TargetSquares)
                     {
-                        gBack.DrawRectangle(selectSPen, s.Position.X * SquareWidth + GetPenHalfWidth(selectSPen), s.Position.Y * SquareWidth + GetPenHalfWidth(selectSPen), SquareWidth - GetPenHalfWidth(selectSPen) * 2, SquareWidth - GetPenHalfWidth(selectSPen) * 2);
+                        gBack.DrawRectangle(targetPen, s.Position.X * SquareWidth + GetPenHalfWidth(targetPen), s.Position.Y * SquareWidth + GetPenHalfWidth(targetPen), SquareWidth - GetPenHalfWidth(targetPen) * 2, SquareWidth - GetPenHalfWidth(targetPen) * 2);
                     }
                 }
             }
 
             gBack.Dispose();
-            box.Dispose();
-            RectPen.Dispose();
-            SelectPen.Dispose();
-            selectSPen.Dispose();
+            gridPen.Dispose();
+            beamPen.Dispose();
+            selectPen.Dispose();
+            targetPen.Dispose();
             return backImage;
         }
 
@@ -372,6 +372,6 @@ namespace DeflexionV4
         /// <summary>
         /// Plain Form instance handed to Sound's constructor.
         /// </summary>
-        private class UF : Form { public UF() : base() { } }
+        private class SoundOwner : Form { public SoundOwner() : base() { } }
     }
 }

@@ -35,7 +35,7 @@ namespace DeflexionV4
 
         private static Dictionary<int, Size> direction;
 
-        private static Sound soundBegin = new Sound(new UF(), Application.StartupPath + "\\sounds\\NEW.WAV");
+        private static Sound soundBegin = new Sound(new SoundOwner(), Application.StartupPath + "\\sounds\\NEW.WAV");
 
         private static PieceColor mWhosTurn = PieceColor.Golden;
 
@@ -339,7 +339,7 @@ namespace DeflexionV4
             ResetPlayer();
         }
 
-        private class UF : Form { }
+        private class SoundOwner : Form { }
         /// <summary>
         /// Only multiples of 90 are keys; any other angle throws KeyNotFoundException.
         /// </summary>
