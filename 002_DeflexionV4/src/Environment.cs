@@ -113,7 +113,7 @@ namespace DeflexionV4
                         }
                         else if (x == 10 && y == 9)
                         {
-                            CheckBoard[x, y].Piece = SilverLaserGun = new LaserGun(PieceColor.Silver, 270); ;
+                            CheckBoard[x, y].Piece = SilverLaserGun = new LaserGun(PieceColor.Silver, 270);
                         }
                         else
                         {
@@ -313,17 +313,14 @@ namespace DeflexionV4
 
         /// <summary>
         /// Default save name from the current time, with parts unpadded and day before month; for
-        /// example 2014, 5 March, 09:07:03 gives "20145397 3" without the space: "2014539 73" is
-        /// wrong, it is "201453973".
+        /// example 2014, 5 March, 09:07:03 gives "201453973".
         /// </summary>
         private static string GetName()
         {
-            string name;
             DateTime date = DateTime.Now;
-            name = date.Year.ToString() + date.Day.ToString()
+            return date.Year.ToString() + date.Day.ToString()
                 + date.Month.ToString() + date.Hour.ToString()
                 + date.Minute.ToString() + date.Second.ToString();
-            return name;
         }
 
 
