@@ -120,8 +120,5 @@ namespace DeflexionAI
                 return false;
             }
         }
-
-
-        private delegate void Action();
     }
 }

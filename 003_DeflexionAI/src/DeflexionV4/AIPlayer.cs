@@ -183,21 +183,12 @@ namespace DeflexionV4
         private int CalculateScore()
         {
             int score = 0;
-            int[] count = new int[4];
-            string tt = "";
-            Square square;
 
-            foreach (Square sq in Environment.CheckBoard)
+            foreach (Square square in Environment.CheckBoard)
             {
-                square = sq;
                 if (square.Piece != null && (int)square.Piece.Type < pieceValue.Length)
                 {
                     score += pieceValue[(int)square.Piece.Type] * (square.Piece.Color == mColor ? 1 : -1);
-                    count[(int)square.Piece.Type] += square.Piece.Color == mColor ? 1 : -1;
-                    if (square.Piece.Type == PieceType.Pyramid)
-                    {
-                        tt += square.Position.ToString() + "\n";
-                    }
                     test++;
                 }
             }
