@@ -23,7 +23,7 @@ namespace DeflexionV4
 
             mPath.Add(start);    //beam is going to emit from 'start'
 
-            Square[,] checks = Environment.CheckBoard;
+            Square[,] board = Environment.CheckBoard;
 
             Size direction;
             Square arrived;
@@ -38,7 +38,7 @@ namespace DeflexionV4
                 // piece being hit before the index leaves the array.
                 angle = nextAngle.Value;
                 direction = Environment.AngleToDirection(angle);
-                arrived = checks[start.X + direction.Width, start.Y + direction.Height];
+                arrived = board[start.X + direction.Width, start.Y + direction.Height];
                 nextAngle = arrived.ShineIn(angle);
 
                 // Straight-through squares are skipped, so the path holds only corner points and
